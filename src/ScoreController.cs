@@ -40,7 +40,7 @@ public class ScoreController : IScreen {
 		DateTime date = DateTime.Now;
 		GameLogManager.SetDate (date);
 
-		// A null winner leaves the winner texts untouched until scores are entered.
+		// A null winner clears the winner texts and race image until scores are entered.
 		SetupUI (date, GameLogManager.GetNumberOfPlayers(), GameLogManager.GetPlayerName, GameLogManager.GetMapType (), GameLogManager.GetVariants (), 
 		         null, 0);
 		ShowHideCancelComplete (true);
@@ -215,6 +215,7 @@ public class ScoreController : IScreen {
 			string name = getPlayerNameFunc (i);
 			// The header reads as the name, a dash, then the race of that seat.
 			playerNameHeaders [i].text = name + " - " + GetRaceName (i);
+			playerTotalScoresTexts [i].text = string.Empty;
 
 			Player player = new Player ();
 			player.name = name;
@@ -243,6 +244,11 @@ public class ScoreController : IScreen {
 		if (winnerName != null) {
 			winnerText.text = winnerName;
 			winningScoreText.text = winnerScore.ToString();
+		} else {
+			winnerText.text = string.Empty;
+			winningScoreText.text = string.Empty;
+			raceImage.sprite = null;
+			raceImage.color = Color.clear;
 		}
 	}
 
@@ -260,6 +266,9 @@ public class ScoreController : IScreen {
 				input.text = null;
 				input.interactable = true;
 			}
+			// Unfold the rows that a filled game or the history view collapsed to the total.
+			playerScores[i].SetActive (true);
+			playerTotalDrawers [i].SetActive (false);
 		}
 	}
 

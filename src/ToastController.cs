@@ -21,6 +21,8 @@ public class ToastController : MonoBehaviour {
 		
 		// Reset alpha and animate the background and text to full opacity (1)
 		content.color = new Color (content.color.r, content.color.g, content.color.b, StartAlpha);
+		// A toast shown again restarts its fade and its time on screen.
+		StopAllCoroutines ();
 		StartCoroutine (FadeText(content, EndAlpha, AnimationDuration));
 		foreach (var image in GetComponentsInChildren<Image>()) {
 			// CrossFadeAlpha fades from the renderer's current alpha, so the alpha is set to
@@ -30,6 +32,7 @@ public class ToastController : MonoBehaviour {
 		}
 		
 		// Hide the popup after ToastDuration
+		CancelInvoke ("HideToast");
 		Invoke("HideToast", ToastDuration);
 	}
 	

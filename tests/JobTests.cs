@@ -248,6 +248,10 @@ public class JobTests {
 		scene.navigation.OnBackClicked ();
 		Assert.Equal ("History", Shown (scene));
 		Assert.True (GameLogManager.IsRunning ());
+		scene.navigation.OnBackClicked ();
+		scene.navigation.OnNextClicked ();
+		Assert.True (score.playerScores [1].activeSelf);
+		Assert.False (score.playerTotalDrawers [1].activeSelf);
 	}
 
 	[Fact]

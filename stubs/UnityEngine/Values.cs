@@ -23,6 +23,7 @@ namespace UnityEngine {
 	public struct Color {
 
 		public static readonly Color white = new Color (1f, 1f, 1f, 1f);
+		public static readonly Color clear = new Color (0f, 0f, 0f, 0f);
 
 		public float r;
 		public float g;
